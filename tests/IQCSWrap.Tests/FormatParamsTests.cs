@@ -33,10 +33,11 @@ namespace IQCSWrap.Tests
         }
 
         [Fact]
-        public void OtherPathIsPassedAsPatchFilesAndQuotesAreRemoved()
+        public void OtherPathIsPassedAsPatchFilesQuotesAreRemovedAndTrailingBackslashesDoubled()
         {
             Assert.Equal(Base + " -ReqVersion \"1.0\" -PatchFiles \"a.msp;b.msp\" -VersionsTxt \"v.txt\"",
                 FormatParams("\"{G}\"", "\"1.0\"", "\"a.msp;b.msp\"", "v\".txt"));
+            Assert.Equal(Base + @" -PatchFiles ""C:\patches\\""", FormatParams("{G}", null, @"C:\patches\"));
         }
     }
 }

@@ -84,14 +84,16 @@ namespace IQCSWrap
             return false;
         }
 
-        // Values are placed inside quoted arguments, so they must not carry quotes of their own.
+        // Values are placed inside quoted arguments, so they must not carry quotes of their own,
+        // and trailing backslashes are doubled so that they do not escape the closing quote.
         private static string StripQuotes(string Value)
         {
             if (Value == null)
             {
                 return null;
             }
-            return Value.Replace("\"", string.Empty);
+            string stripped = Value.Replace("\"", string.Empty);
+            return stripped + new string('\\', stripped.Length - stripped.TrimEnd('\\').Length);
         }
 
         public static int RunIQ(string IQFileName, string Params)
