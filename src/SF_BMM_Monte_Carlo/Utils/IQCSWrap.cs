@@ -101,15 +101,15 @@ namespace IQCSWrap
             int exitCode = (int)EReturnCodes.E_UNKNOWN_ERROR;
             try
             {
-                Process P = new Process();
-                P.StartInfo.FileName = IQFileName;
-                P.StartInfo.Arguments = Params;
-                P.StartInfo.UseShellExecute = false;
-                P.Start();
-                P.WaitForExit();
+                Process process = new Process();
+                process.StartInfo.FileName = IQFileName;
+                process.StartInfo.Arguments = Params;
+                process.StartInfo.UseShellExecute = false;
+                process.Start();
+                process.WaitForExit();
 
-                exitCode = P.ExitCode;
-                P.Close();
+                exitCode = process.ExitCode;
+                process.Close();
 
             }
             catch (System.Exception ex)
