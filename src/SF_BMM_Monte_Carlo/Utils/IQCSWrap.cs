@@ -44,9 +44,7 @@ namespace IQCSWrap
         {
             try
             {
-                string sDefaultIQExeFullFileName = GetAssemblyDirectory() + "\\" + IQExeNameDefault;
-
-                return sDefaultIQExeFullFileName;
+                return GetAssemblyDirectory() + "\\" + IQExeNameDefault;
             }
             catch (System.Exception ex)
             {
@@ -59,8 +57,7 @@ namespace IQCSWrap
         {
             try
             {
-                string sDefaultIQFullLogFullFileName = GetAssemblyDirectory() + "\\" + "IQFullLog.txt";
-                return sDefaultIQFullLogFullFileName;
+                return GetAssemblyDirectory() + "\\" + "IQFullLog.txt";
             }
             catch (System.Exception ex)
             {
